@@ -2,7 +2,7 @@
  * Maps PDFsharp font requests to TrueType files embedded as manifest resources in the assembly.
  * PDFsharp calls ResolveTypeface to turn a family name into a face name, then passes that face
  * name to GetFont, which picks a resource name and has LoadFontData read its bytes. Family names
- * matching one of four gen shin gothic entries resolve to the Medium face. Any other family name
+ * matching one of four gen shin gothic entries resolve to that weight's face. Any other family name
  * keeps the platform resolver's Arial result for the requested bold and italic flags.
  */
 using PdfSharp.Fonts;
@@ -103,16 +103,16 @@ namespace CPdf
             // This result stays in place for every family name the cases below do not match.
             FontResolverInfo result = PlatformFontResolver.ResolveTypeface("Arial", isBold, isItalic);
             // Lowercasing makes the match case-insensitive, so "Gen Shin Gothic#Heavy" hits the
-            // heavy case, and a null family name throws here. All four cases yield the Medium face
-            // and ignore isBold and isItalic.
+            // heavy case, and a null family name throws here. Each case yields the face of its own
+            // weight and ignores isBold and isItalic.
             switch (familyName.ToLower())
             {
                 case "gen shin gothic#extralight":
-                    result = new FontResolverInfo("GenShinGothic#Medium");
+                    result = new FontResolverInfo("GenShinGothic#ExtraLight");
                     break;
 
                 case "gen shin gothic#normal":
-                    result = new FontResolverInfo("GenShinGothic#Medium");
+                    result = new FontResolverInfo("GenShinGothic#Normal");
                     break;
 
                 case "gen shin gothic#medium":
@@ -120,7 +120,7 @@ namespace CPdf
                     break;
 
                 case "gen shin gothic#heavy":
-                    result = new FontResolverInfo("GenShinGothic#Medium");
+                    result = new FontResolverInfo("GenShinGothic#Heavy");
                     break;
 
             }

@@ -2,6 +2,7 @@ using CPdf;
 using PdfSharp.Drawing;
 using PdfSharp.Fonts;
 using PdfSharp.Pdf;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Xunit;
@@ -13,15 +14,33 @@ namespace CPdf.Tests
         // PDFsharp takes one resolver per process, set before the first font is made.
         static JapaneseFontResolverTests()
         {
-            GlobalFontSettings.FontResolver = new JapaneseFontResolver();
+            GlobalFontSettings.FontResolver = new RecordingResolver();
+        }
+
+        // Notes each face name PDFsharp asks for, as the four stand-in files are alike.
+        private class RecordingResolver : IFontResolver
+        {
+            public static readonly HashSet<string> FaceNames = new HashSet<string>();
+            private readonly JapaneseFontResolver resolver = new JapaneseFontResolver();
+
+            public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
+            {
+                return resolver.ResolveTypeface(familyName, isBold, isItalic);
+            }
+
+            public byte[] GetFont(string faceName)
+            {
+                FaceNames.Add(faceName);
+                return resolver.GetFont(faceName);
+            }
         }
 
         [Theory]
-        [InlineData("Gen Shin Gothic#ExtraLight")]
-        [InlineData("GEN SHIN GOTHIC#NORMAL")]
-        [InlineData("gen shin gothic#medium")]
-        [InlineData("Gen Shin Gothic#Heavy")]
-        public void FamilyNamesInAnyCaseGiveTheEmbeddedFont(string familyName)
+        [InlineData("Gen Shin Gothic#ExtraLight", "GenShinGothic#ExtraLight")]
+        [InlineData("GEN SHIN GOTHIC#NORMAL", "GenShinGothic#Normal")]
+        [InlineData("gen shin gothic#medium", "GenShinGothic#Medium")]
+        [InlineData("Gen Shin Gothic#Heavy", "GenShinGothic#Heavy")]
+        public void FamilyNamesInAnyCaseGiveTheirOwnFace(string familyName, string faceName)
         {
             XFont font = new XFont(familyName, 12);
             using (PdfDocument document = new PdfDocument())
@@ -29,6 +48,7 @@ namespace CPdf.Tests
             {
                 // Full-width glyphs of the monospace face are one em wide each.
                 Assert.Equal(36, gfx.MeasureString("日本語", font).Width, 3);
+                Assert.Contains(faceName, RecordingResolver.FaceNames);
             }
         }
 
