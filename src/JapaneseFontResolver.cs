@@ -26,7 +26,7 @@ namespace CPdf
         private byte[] LoadFontData(string resourceName)
         {
             // Get a reference to the current assembly
-            Assembly thisAssem = System.Reflection.Assembly.GetExecutingAssembly();
+            Assembly thisAssem = Assembly.GetExecutingAssembly();
 
             // Retrieve a handle to the Stream obj for our embedded font resource
             using (Stream rs = thisAssem.GetManifestResourceStream(resourceName))
